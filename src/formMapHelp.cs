@@ -16,9 +16,11 @@ public class formMapHelp : MonoBehaviour {
 	
 	}
 
-    public void Show(string _text, bool CloseCollider = false)
+    public void Show(string _text, bool CloseCollider = false, float TextY = -1)
     {
         label.text = _text;
+        // The text stands at TextY, so that the cards a hint raises stay uncovered.
+        label.transform.localPosition = new Vector3(label.transform.localPosition.x, TextY, label.transform.localPosition.z);
         Utils.ShowDialog(gameObject);
         transform.FindChild("Black").GetComponent<tk2dUIItem>().enabled = CloseCollider;
     }
