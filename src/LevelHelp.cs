@@ -90,6 +90,7 @@ public class LevelHelp : MonoBehaviour {
             CardBoard.instance.DeckVirado[CardBoard.instance.DeckVirado.Count-1].transform.Translate(0,0,-550);   
             Level.instance.dialogHelp.OnHelpClosed = () =>
             {
+                cardDeBaixo.transform.Translate(0,0,550);
                 CardBoard.instance.DeckVirado[CardBoard.instance.DeckVirado.Count-1].transform.Translate(0,0,550);
                 DOTween.Kill(ArrowHelp.transform);
                 ArrowHelp.transform.DOScale(new Vector3(0,0,1),0.3f).SetEase(Ease.InBack).OnComplete(()=>{
