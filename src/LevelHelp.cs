@@ -29,8 +29,6 @@ public class LevelHelp : MonoBehaviour {
         WaitHelp -= Time.deltaTime;
         if (WaitHelp > 0) return;
 
-        // This branch does not return, so on the same tick a later branch can call Show again and
-        // replace this OnHelpClosed, leaving ScoreCombo at -550 and the arrow showing.
         if(!Main.main.player.SaveData.PlayerHelp.GoldenSkull && CardBoard.instance.Stats.TotalStars>0){
             Level.instance.dialogHelp.Show(LocalizationManager.GetTermTranslation("help2"), true, -1);
             Main.main.player.SaveData.PlayerHelp.GoldenSkull = true;
@@ -59,6 +57,7 @@ public class LevelHelp : MonoBehaviour {
                 });
                 ScoreCombo.instance.transform.Translate(0,0,550);
             };
+            return;
         }
 
         //tuto: U.nível 1: mostrar frase 1: Tenta encontrar cartas que sejam imediatamente superior...
@@ -281,6 +280,7 @@ public class LevelHelp : MonoBehaviour {
             {
                 CardBoard.instance.Stats.TemVine[0].transform.Translate(0,0,550);
             };
+            return;
         }
 
         //explicar bomba
@@ -294,6 +294,7 @@ public class LevelHelp : MonoBehaviour {
             {
                 CardBoard.instance.Stats.TemCardBomb.frontSprite.SortingOrder = 0;
             };
+            return;
         }
 
         //Explicar foguete

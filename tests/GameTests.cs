@@ -223,6 +223,30 @@ public class GameTests : IDisposable
     // ---- the rules the jobs rest on ----
 
     [Fact]
+    public void Hints_DueOnTheSameFrame_ShowOneAfterTheOther()
+    {
+        Main main = Scenes.Open("level", saves);
+        CardBoard board = Scenes.BuildLevel(7);
+        Card vine = Scenes.AddCard("vine", 0, 0);
+        board.Stats.TemVine.Add(vine);
+        board.Stats.TemCardBomb = Scenes.AddCard("bomb", 100, 0);
+        Scenes.Play(2.5f);
+        formMapHelp help = Level.instance.dialogHelp;
+
+        Assert.Equal(Term("helpvine"), help.label.text);
+        Assert.Equal(-550f, vine.transform.position.z);
+        Assert.False(main.player.SaveData.PlayerHelp.Bomb);
+        help.Close();
+        Assert.Equal(0f, vine.transform.position.z);
+
+        Scenes.Play(0.1f);
+        Assert.Equal(Term("helpbomb"), help.label.text);
+        Assert.Equal(100, board.Stats.TemCardBomb.frontSprite.SortingOrder);
+        help.Close();
+        Assert.Equal(0, board.Stats.TemCardBomb.frontSprite.SortingOrder);
+    }
+
+    [Fact]
     public void MistakeDialog_ShowsOnceForAMistake()
     {
         Scenes.Open("level", saves);
