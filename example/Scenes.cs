@@ -32,11 +32,11 @@ public static class Scenes
 
     static T Make<T>(string name, Transform parent, float x = 0, float y = 0, bool active = true) where T : Component
     {
-        GameObject go = new GameObject(name, typeof(T) == typeof(RectTransform) ? new[] { typeof(RectTransform) } : new System.Type[0]);
+        GameObject go = new GameObject(name, typeof(T));
         go.transform.SetParent(parent);
         go.transform.localPosition = new Vector3(x, y, 0);
         go.SetActive(active);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
+        return go.GetComponent<T>();
     }
 
     /// <summary>The level scene: the board with the level's targets, the objectives board with its

@@ -37,7 +37,6 @@ namespace UnityEngine
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-        public override string ToString() => $"RGBA({r:0.##}, {g:0.##}, {b:0.##}, {a:0.##})";
     }
 
     public class Object
@@ -51,13 +50,13 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = Clone((original as GameObject) ?? ((Component)original).gameObject, null, map);
+            GameObject copy = Clone((GameObject)original, null, map);
             foreach (Object clone in map.Values)
                 for (Type t = clone.GetType(); t != typeof(Object); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (f.GetValue(clone) is Object o && map.TryGetValue(o, out Object inCopy))
                             f.SetValue(clone, inCopy);
-            return original is GameObject ? copy : map[original];
+            return copy;
         }
 
         static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -108,8 +107,6 @@ namespace UnityEngine
             foreach (Type t in components)
                 if (t != transformType) Add(t);
         }
-
-        public GameObject() : this("New Game Object") { }
 
         internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
