@@ -226,14 +226,11 @@ public class LevelHelp : MonoBehaviour {
         if(!Main.main.player.SaveData.PlayerHelp.HammerRock && CardBoard.instance.Stats.TemHammerRock.Count>0){
             Level.instance.dialogHelp.Show(LocalizationManager.GetTermTranslation("helphammerrock"), true, -264);
             Main.main.player.SaveData.PlayerHelp.HammerRock = true;
-            // Uses fixed indices 7 and 8, so TemHammerRock needs at least nine entries even though
-            // the guard only checks Count > 0.
-            CardBoard.instance.Stats.TemHammerRock[7].transform.Translate(0,0,-550);
-            CardBoard.instance.Stats.TemHammerRock[8].transform.Translate(0,0,-550);
+            // Raises every hammer and rock card the level has, and the close lowers each of them.
+            foreach(Card c in CardBoard.instance.Stats.TemHammerRock) c.transform.Translate(0,0,-550);
             Level.instance.dialogHelp.OnHelpClosed = () =>
             {
-                CardBoard.instance.Stats.TemHammerRock[7].transform.Translate(0,0,550);
-                CardBoard.instance.Stats.TemHammerRock[8].transform.Translate(0,0,550);
+                foreach(Card c in CardBoard.instance.Stats.TemHammerRock) c.transform.Translate(0,0,550);
             };
             return;
         }
@@ -252,12 +249,13 @@ public class LevelHelp : MonoBehaviour {
                     Fire = c;
                 }
             }
-            // Expects at least one fire card in TemWaterFire; the last one found is the one raised
-            // and animated.
-            Fire.transform.Translate(0,0,-520);
-            //Iniciar a animação do fogo
-            Fire.FireAnimation.GetComponent<ParticleSystem>().Clear(true);
-            Fire.FireAnimation.GetComponent<ParticleSystem>().Play();
+            // The last fire card found, if any, is the one raised and animated.
+            if(Fire!=null){
+                Fire.transform.Translate(0,0,-520);
+                //Iniciar a animação do fogo
+                Fire.FireAnimation.GetComponent<ParticleSystem>().Clear(true);
+                Fire.FireAnimation.GetComponent<ParticleSystem>().Play();
+            }
 
             Level.instance.dialogHelp.OnHelpClosed = () =>
             {
@@ -266,7 +264,7 @@ public class LevelHelp : MonoBehaviour {
                         c.transform.Translate(0,0,520);
                     }
                 }
-                Fire.transform.Translate(0,0,520);
+                if(Fire!=null) Fire.transform.Translate(0,0,520);
             };
             return;
         }

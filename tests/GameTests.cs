@@ -227,12 +227,35 @@ public class GameTests : IDisposable
     {
         Main main = Scenes.Open("level", saves);
         CardBoard board = Scenes.BuildLevel(7);
+        board.Stats.TotalStars = 1;
+        board.Stats.TemHammerRock.AddRange(new[] { Scenes.AddCard("hammer", -100, 0), Scenes.AddCard("rock", -200, 0) });
+        Card water = Scenes.AddCard("water", 200, 0);
+        water.Info.Obstacle = "water";
+        board.Stats.TemWaterFire.Add(water);
         Card vine = Scenes.AddCard("vine", 0, 0);
         board.Stats.TemVine.Add(vine);
         board.Stats.TemCardBomb = Scenes.AddCard("bomb", 100, 0);
         Scenes.Play(2.5f);
         formMapHelp help = Level.instance.dialogHelp;
 
+        Assert.Equal(Term("help2"), help.label.text);
+        Assert.Equal(-550f, ScoreCombo.instance.transform.position.z);
+        help.Close();
+        Assert.Equal(0f, ScoreCombo.instance.transform.position.z);
+
+        // A level with two hammer/rock cards, and water with no fire: each hint raises what it has.
+        Scenes.Play(0.1f);
+        Assert.Equal(Term("helphammerrock"), help.label.text);
+        Assert.Equal(new[] { -550f, -550f }, board.Stats.TemHammerRock.Select(c => c.transform.position.z));
+        help.Close();
+        Assert.Equal(new[] { 0f, 0f }, board.Stats.TemHammerRock.Select(c => c.transform.position.z));
+        Scenes.Play(0.1f);
+        Assert.Equal(Term("helpwaterfire"), help.label.text);
+        Assert.Equal(-520f, water.transform.position.z);
+        help.Close();
+        Assert.Equal(0f, water.transform.position.z);
+
+        Scenes.Play(0.1f);
         Assert.Equal(Term("helpvine"), help.label.text);
         Assert.Equal(-550f, vine.transform.position.z);
         Assert.False(main.player.SaveData.PlayerHelp.Bomb);
