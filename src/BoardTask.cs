@@ -493,12 +493,12 @@ public class BoardTask : MonoBehaviour
                 break;
 
             case TaskType.NoMistakes:
-                // Setting Mistakes to -1 marks the mistake as handled, so the dialog appears once
+                // Setting Mistakes to 0 marks the mistake as handled, so the dialog appears once
                 // instead of on every tick. Any later mistake that raises the count above 0 again
-                // would show it again.
+                // shows it again.
                 if (CardBoard.instance.Stats.Mistakes > 0)
                 {
-                    CardBoard.instance.Stats.Mistakes = -1;
+                    CardBoard.instance.Stats.Mistakes = 0;
                     Level.instance.dialogMistake.Show();
                 }
 
