@@ -1,5 +1,5 @@
 // The start: plays Unity's part through Scenes (builds the scenes, runs frames, makes the clicks)
-// and prints what the game shows for each of its jobs. Lines in [brackets] come from the
+// and prints what the game shows in each of its parts. Lines in [brackets] come from the
 // stand-ins: sounds, billing, scene loads.
 using System;
 using System.IO;

@@ -31,8 +31,6 @@ public class GameTests : IDisposable
 
     static string Term(string term) => LocalizationManager.GetTermTranslation(term);
 
-    // ---- one test a job ----
-
     [Fact]
     public void ObjectivesBoard_RowsInOrder_EachMetTargetCompletesOnce()
     {
@@ -219,8 +217,6 @@ public class GameTests : IDisposable
         Assert.Equal(3, main.player.SaveData.Level(5).Stars);
         Assert.Single(main.player.SaveData.Progress);
     }
-
-    // ---- the rules the jobs rest on ----
 
     [Fact]
     public void Hints_DueOnTheSameFrame_ShowOneAfterTheOther()
